@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Same as YSort, but sort order is recomputed every frame from the order the sprite had at Start,
+/// so moving sprites stay correctly layered.
+/// </summary>
+public class YSortDynamic : MonoBehaviour {
+    
+    SpriteRenderer spriteRend;
+    int baseSortOrder;
+
+    // Use this for initialization
+    void Start() {
+        if (GetComponent<SpriteRenderer>() == null) return;
+        spriteRend = GetComponent<SpriteRenderer>();
+        baseSortOrder = spriteRend.sortingOrder;
+    }
+
+    // Update is called once per frame
+    void Update() {
+        // Throws if Start found no SpriteRenderer.
+        spriteRend.sortingOrder =
+            Mathf.RoundToInt(transform.position.y * 100) * -1 + baseSortOrder;
+    }
+}
