@@ -31,7 +31,7 @@ public class Pathing : MonoBehaviour {
             }
 
             //if has reached goal, done!
-            if ((currentScore - current.points.Count) == 1) {
+            if ((currentScore - current.points.Count) == 0) {
                 List<Point> result = current.points;
                 result.Add(current.end);
                 return result;
@@ -66,14 +66,13 @@ public class Pathing : MonoBehaviour {
     }
 
     /// <summary>
-    /// Four-way neighbours. The low-side checks use &gt; 0, so column 0 and row 0 are never
-    /// produced.
+    /// Four-way neighbours that lie on the map.
     /// </summary>
     static List<Point> GetNeighbors(Point home, GridMap gridMap) {
         List<Point> neighbors = new List<Point>();
-        if (home.x - 1 > 0)
+        if (home.x - 1 >= 0)
             neighbors.Add(new Point(home.x - 1, home.y));
-        if (home.y - 1 > 0)
+        if (home.y - 1 >= 0)
             neighbors.Add(new Point(home.x, home.y - 1));
         if (home.x + 1 < gridMap.width)
             neighbors.Add(new Point(home.x + 1, home.y));
