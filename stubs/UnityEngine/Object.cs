@@ -14,9 +14,7 @@ namespace UnityEngine {
         }
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation, Transform parent) {
-            GameObject copy = original.Copy(parent, position, rotation);
-            copy.SetActive(original.activeSelf);
-            return copy;
+            return original.Copy(parent, position, rotation);
         }
 
         public static T FindObjectOfType<T>() where T : Object {
@@ -131,9 +129,9 @@ namespace UnityEngine {
                 if (c != transform) copy.Attach(c.Clone());
             }
             foreach (Transform child in transform.children) {
-                GameObject childCopy = child.gameObject.Copy(copy.transform, copy.transform.position + child.localPosition, child.rotation);
-                childCopy.SetActive(child.gameObject.activeSelf);
+                child.gameObject.Copy(copy.transform, copy.transform.position + child.localPosition, child.rotation);
             }
+            copy.SetActive(activeSelf);
             return copy;
         }
     }
