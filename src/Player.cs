@@ -69,6 +69,7 @@ public class Player : MonoBehaviour, TurnTaker {
 
         if (old != facingDir) {
             desiredAction = ACTION.NONE;
+            readyForTurnEnd = false;
             moveArrow.sprite = arrow_sprites[(int)ACTION.NONE];
             
             anim.SetInteger("state", (int)ACTION.NONE);
@@ -86,6 +87,9 @@ public class Player : MonoBehaviour, TurnTaker {
                 anim.SetInteger("state", (int)ACTION.MOVE);
             } else {
                 desiredAction = ACTION.NONE;
+                readyForTurnEnd = false;
+                moveArrow.sprite = arrow_sprites[(int)ACTION.NONE];
+                anim.SetInteger("state", (int)ACTION.NONE);
                 AudioSource.PlayClipAtPoint(invalidMove, Camera.main.transform.position, 1.5f);
             }
         }
@@ -103,6 +107,9 @@ public class Player : MonoBehaviour, TurnTaker {
                 moveArrow.sprite = arrow_sprites[4];
             } else {
                 desiredAction = ACTION.NONE;
+                readyForTurnEnd = false;
+                moveArrow.sprite = arrow_sprites[(int)ACTION.NONE];
+                anim.SetInteger("state", (int)ACTION.NONE);
                 AudioSource.PlayClipAtPoint(invalidMove, Camera.main.transform.position, 1.5f);
             }
         }

@@ -18,7 +18,7 @@ public class YSortDynamic : MonoBehaviour {
 
     // Update is called once per frame
     void Update() {
-        // Throws if Start found no SpriteRenderer.
+        if (spriteRend == null) return;
         spriteRend.sortingOrder =
             Mathf.RoundToInt(transform.position.y * 100) * -1 + baseSortOrder;
     }

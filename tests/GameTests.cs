@@ -99,7 +99,7 @@ public class GameTests {
         Assert.True(PlayerNumber(0).readyForTurnEnd);
         Press(0, "right");
         Press(1, "move");
-        Engine.Step(Frame);
+        Run(10);
         AssertAt(0, 0, PlayerNumber(0));
         AssertAt(0, 1, PlayerNumber(1));
     }
