@@ -40,9 +40,8 @@ public abstract class Monster : MonoBehaviour, TurnTaker {
     /// Brightness fades by 0.25 per turn after a ping: 1, 0.75, 0.5, 0.25, 0, then stays at 0.
     /// </summary>
     public virtual void EndOfTurnEvent() {
-        float min = 0;
-        float max = Mathf.Max(illumination, min);
-        spriteRenderer.color = new Color(max, max, max);
+        float brightness = Mathf.Max(illumination, 0);
+        spriteRenderer.color = new Color(brightness, brightness, brightness);
         if (illumination > 0) {
             illumination -= 0.25f;
         }

@@ -173,7 +173,7 @@ public class Player : MonoBehaviour, TurnTaker {
             case ACTION.RADIAL_PING:
                 gridMap.Ping(x, y, 2);
                 AudioSource.PlayClipAtPoint(pingRadialSFX, Camera.main.transform.position);
-                GameObject p = (GameObject)Instantiate(ping, transform.position, Quaternion.identity, transform);
+                GameObject p = Instantiate(ping, transform.position, Quaternion.identity, transform);
                 p.GetComponent<SpriteRenderer>().material = spriteRenderer.material;
                 Destroy(p, 0.75f);
                 break;
