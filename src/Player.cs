@@ -183,10 +183,10 @@ public class Player : MonoBehaviour, TurnTaker {
                 // Its velocity is in world space, where UP is +y.
                 GameObject pingObject = Instantiate(pingThrown.gameObject, transform.position, Quaternion.AngleAxis(AngleFromDir(facingDir), Vector3.back), transform);
                 
-                PingThrown pingVar = pingObject.GetComponent<PingThrown>();
-                pingVar.GetComponent<SpriteRenderer>().material = spriteRenderer.material;
-                pingVar.velocity = new Vector2(XFromDir(facingDir), YFromDir(facingDir));
-                pingVar.gridMap = gridMap;
+                PingThrown thrownPing = pingObject.GetComponent<PingThrown>();
+                thrownPing.GetComponent<SpriteRenderer>().material = spriteRenderer.material;
+                thrownPing.velocity = new Vector2(XFromDir(facingDir), YFromDir(facingDir));
+                thrownPing.gridMap = gridMap;
                 break;
         }
 
